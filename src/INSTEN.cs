@@ -136,6 +136,7 @@ public class INSTEN : MonoBehaviour
         {
 
             i = 0;
+            temp = insta;
 
             Vector3 res = POS.position + new Vector3(0, 0, 498.4f);
             insta = Instantiate(terrain[i], res, Quaternion.identity);
