@@ -13,9 +13,10 @@ public static class Host
     {
         Loader();
         Console.WriteLine("loader: scene " + SceneManager.loaded);
+        int store = args.Length > 0 ? int.Parse(args[0]) : 1;
         for (int launch = 1; launch <= 3; launch++)
         {
-            JsonParsing banner = Garage(args.Length > 0 ? int.Parse(args[0]) : 1);
+            JsonParsing banner = Garage(store);
             Console.WriteLine($"menu {launch}: banner shows {banner.panel.activeSelf}, sprite {banner.im.sprite?.rect.width}x{banner.im.sprite?.rect.height}");
             if (banner.panel.activeSelf)
             {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Text;
 using StbImageSharp;
 
 namespace UnityEngine;
@@ -260,8 +261,8 @@ public class WWW : IDisposable
         {
             using HttpClient client = new();
             HttpResponseMessage response = form == null ? client.GetAsync(url).Result : client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
-            text = response.Content.ReadAsStringAsync().Result;
             bytes = response.Content.ReadAsByteArrayAsync().Result;
+            text = Encoding.UTF8.GetString(bytes);
             error = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
         }
         catch (Exception e)
