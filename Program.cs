@@ -1,5 +1,5 @@
-// The start, doing Unity's part: builds the scenes from the real scripts on the engine stand-in, sends Awake and
-// Start, and plays a drive, sending what Unity's physics and buttons would.
+// The start, doing Unity's part: builds the scenes from the real scripts and sends them Awake, Start, triggers,
+// collisions and clicks.
 using System;
 using System.Linq;
 using UnityEngine;

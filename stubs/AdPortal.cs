@@ -1,5 +1,5 @@
-// Stand-in for the studio's advertisement portal, an ad service: an HTTP server here answering the ad list (ads.json)
-// and the image it names, else 404. Start points the HTTP proxy setting at it, so the game's own address reaches it.
+// Stand-in for the advertisement portal, an ad service: an HTTP server here serving the ad list (ads.json) and the
+// image it names. Start points the HTTP proxy setting at it, so the game's own address reaches it.
 using System;
 using System.IO;
 using System.Net;

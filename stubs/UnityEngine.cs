@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: a plain in-memory engine with only what src/ calls, and a clock (Object.Tick) that
-// the host moves on to resume coroutines and delayed Destroys.
+// Stand-in for the Unity engine: only what src/ calls, in memory, with a clock (Object.Tick) that the host moves on
+// for coroutines and delayed Destroys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,6 @@ namespace UnityEngine;
 public class Object
 {
     public string name;
-    // The loaded scene's live objects.
     public static List<GameObject> scene = new();
     static float clock;
     internal static List<(float at, IEnumerator routine)> waiting = new();
@@ -39,7 +38,6 @@ public class Object
 
     public static T FindObjectOfType<T>() => scene.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 
-    // Runs a coroutine up to its next WaitForSeconds.
     protected static void Run(IEnumerator routine)
     {
         while (routine.MoveNext())
