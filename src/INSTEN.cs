@@ -156,7 +156,6 @@ public class INSTEN : MonoBehaviour
 
             Vector3 res = POS.position + new Vector3(0, 0, -998.2f);
             insta = Instantiate(terrain[i], res, Quaternion.identity);
-            POS = insta.transform;
             i++;
         }
 
@@ -167,7 +166,6 @@ public class INSTEN : MonoBehaviour
 
             Vector3 res = POS.position + new Vector3(0, 0, -998.2f);
             insta = Instantiate(terrain[i], res, Quaternion.identity);
-            POS = insta.transform;
             i++;
         }
         if(insta!=null)
@@ -204,7 +202,7 @@ public class INSTEN : MonoBehaviour
         AudioListener.volume = 0;
         failpanel.SetActive(true);
         ShowRewardedVideoScript.instance.ShowRewardedVideoButtonClicked();
-        // This run's coins are added to the saved total.
+        // This run's coins are moved into the saved total.
         int coin = PlayerPrefs.GetInt("coin");
 
         if (PlayerPrefs.HasKey("totalcoin"))
@@ -212,6 +210,7 @@ public class INSTEN : MonoBehaviour
             coin += PlayerPrefs.GetInt("totalcoin");
         }
         PlayerPrefs.SetInt("totalcoin", coin);
+        PlayerPrefs.SetInt("coin", 0);
 
     }
 
@@ -258,6 +257,7 @@ public class INSTEN : MonoBehaviour
                 coin += PlayerPrefs.GetInt("totalcoin");
             }
             PlayerPrefs.SetInt("totalcoin", coin);
+            PlayerPrefs.SetInt("coin", 0);
             AudioListener.volume = 0;
             pausepanel.SetActive(true);
             FindObjectOfType<ShowInterstitialScript>().ShowInterstitialButtonClicked();

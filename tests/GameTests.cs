@@ -53,9 +53,12 @@ public class GameTests
         Host.Trigger(drive, "destroy");
         Assert.False(Alive("rkawet(Clone)"));
         drive.innsb();
-        Assert.Equal(498.4f * 8 - 998.2f, drive.POS.position.z, 1);
+        GameObject reverse = Object.scene[^1];
+        Assert.Equal(498.4f * 8 - 998.2f, reverse.transform.position.z, 1);
         Object.Tick(3);
-        Assert.DoesNotContain(drive.POS.gameObject, Object.scene);
+        Assert.DoesNotContain(reverse, Object.scene);
+        Host.Trigger(drive, "next");
+        Assert.Equal(498.4f * 9, drive.POS.position.z, 1);
     }
 
     [Fact]
@@ -83,7 +86,7 @@ public class GameTests
         Object.Tick(1.9f);
         Assert.False(drive.failpanel.activeSelf);
         Object.Tick(0.2f);
-        Assert.Equal((true, 1, 25), (drive.failpanel.activeSelf, ShowRewardedVideoScript.instance.asked, PlayerPrefs.GetInt("totalcoin")));
+        Assert.Equal((true, 1, 25, 0), (drive.failpanel.activeSelf, ShowRewardedVideoScript.instance.asked, PlayerPrefs.GetInt("totalcoin"), PlayerPrefs.GetInt("coin")));
     }
 
     [Fact]
@@ -92,7 +95,8 @@ public class GameTests
         INSTEN drive = Host.Drive();
         PlayerPrefs.SetInt("coin", 5);
         drive.BtnArgs("pause");
-        Assert.Equal((5, 0f, true, 1, 0f), (PlayerPrefs.GetInt("totalcoin"), AudioListener.volume, drive.pausepanel.activeSelf, Object.FindObjectOfType<ShowInterstitialScript>().asked, Time.timeScale));
+        drive.BtnArgs("pause");
+        Assert.Equal((5, 0f, true, 2, 0f), (PlayerPrefs.GetInt("totalcoin"), AudioListener.volume, drive.pausepanel.activeSelf, Object.FindObjectOfType<ShowInterstitialScript>().asked, Time.timeScale));
         drive.BtnArgs("resume");
         Assert.Equal((false, 1f), (drive.pausepanel.activeSelf, Time.timeScale));
         drive.BtnArgs("restart");
