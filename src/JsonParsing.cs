@@ -45,6 +45,10 @@ public class JsonParsing : MonoBehaviour
 
            
         }
+        else
+        {
+            PlayerPrefs.DeleteKey("redo");
+        }
 
 
 
@@ -83,6 +87,7 @@ public class JsonParsing : MonoBehaviour
             Debug.Log("WWW Error: " + www.error);
 
         }
+        www.Dispose();
     }
 
     private void Processjson(string jsonString)

@@ -122,7 +122,6 @@ public class GameTests
     {
         PlayerPrefs.SetInt("redo", 1);
         Assert.False(Host.Garage(1).panel.activeSelf);
-        PlayerPrefs.DeleteKey("redo");
         string list = AdPortal.list;
         AdPortal.list = "missing";
         JsonParsing banner = Host.Garage(1);
