@@ -103,8 +103,7 @@ public class INSTEN : MonoBehaviour
             }
             else
             {
-                int a1 = 5;
-                PlayerPrefs.SetInt("coin", a1);
+                PlayerPrefs.SetInt("coin", 5);
             }
         }
 
@@ -234,7 +233,7 @@ public class INSTEN : MonoBehaviour
         {
             PlayerPrefs.SetInt("redo", 1);
             loadingpanel.SetActive(true);
-            AsyncOperation ao = SceneManager.LoadSceneAsync(1);
+            SceneManager.LoadSceneAsync(1);
         }
         else if (btnname == "restart")
         {

@@ -5,7 +5,7 @@ public class LOD : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
        // Opens scene 1 as soon as this loads.
-       AsyncOperation loding= SceneManager.LoadSceneAsync(1);
+       SceneManager.LoadSceneAsync(1);
 	}
 	
 	// Update is called once per frame
