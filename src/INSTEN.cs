@@ -14,7 +14,7 @@ public class INSTEN : MonoBehaviour
     public GameObject car;
     public Animator sco;
 
-    private GameObject rakawat;
+    private GameObject obstacle;
     private GameObject insta;
     private GameObject temp;
     private GameObject rkins;
@@ -66,7 +66,7 @@ public class INSTEN : MonoBehaviour
                 Debug.Log("destroyyyyyyyyy");
                 // The previous piece is removed five seconds after this trigger.
                 Destroy(temp, 5);
-                Destroy(rakawat);
+                Destroy(obstacle);
 
 
             }
@@ -78,8 +78,8 @@ public class INSTEN : MonoBehaviour
         {
 
 
-            Vector3 verct = new Vector3(-7.2f, col.gameObject.transform.position.y, col.gameObject.transform.position.z - 56.5f);
-            rakawat = Instantiate(rkawet, verct, Quaternion.identity);
+            Vector3 position = new Vector3(-7.2f, col.gameObject.transform.position.y, col.gameObject.transform.position.z - 56.5f);
+            obstacle = Instantiate(rkawet, position, Quaternion.identity);
             Debug.Log("yescommander");
         }
         if (col.gameObject.tag == "score")
@@ -87,19 +87,19 @@ public class INSTEN : MonoBehaviour
             sco.Play("score");
             // The shown score and the saved score each gain 500 for every marker. The run's coins
             // gain 5.
-            int num = int.Parse(scoremaneger.instance.totalscore.text);
-            num = num + 500;
+            int score = int.Parse(scoremaneger.instance.totalscore.text);
+            score = score + 500;
 
-            int num1 = PlayerPrefs.GetInt("score");
-            num1 += 500;
-            PlayerPrefs.SetInt("score", num1);
+            int saved = PlayerPrefs.GetInt("score");
+            saved += 500;
+            PlayerPrefs.SetInt("score", saved);
 
 
-            scoremaneger.instance.totalscore.text = num+string.Empty;
+            scoremaneger.instance.totalscore.text = score+string.Empty;
             if (PlayerPrefs.HasKey("coin"))
             {
-                int a1 = PlayerPrefs.GetInt("coin");
-                PlayerPrefs.SetInt("coin", (a1 + 5));
+                int coin = PlayerPrefs.GetInt("coin");
+                PlayerPrefs.SetInt("coin", (coin + 5));
             }
             else
             {
@@ -178,8 +178,8 @@ public class INSTEN : MonoBehaviour
         if (other.gameObject.tag=="fail")
         {
            
-            GameObject lifebar = GameObject.Find("Life");
-            Slider lifeBar = lifebar.GetComponent<Slider>();
+            GameObject life = GameObject.Find("Life");
+            Slider lifeBar = life.GetComponent<Slider>();
             // Each hit takes 0.35, so a bar starting at 1 drops to 0.65, then 0.3, and empties on
             // the third hit.
             lifeBar.value -= 0.35f;
