@@ -27,10 +27,10 @@ public class JsonParsing : MonoBehaviour
                     PlayerPrefs.SetInt("self", 1);
                 }
                 else
-                {  int sdd;
-                    sdd = PlayerPrefs.GetInt("self");
-                    sdd++;
-                    PlayerPrefs.SetInt("self", sdd);
+                {  int launches;
+                    launches = PlayerPrefs.GetInt("self");
+                    launches++;
+                    PlayerPrefs.SetInt("self", launches);
                     if ((PlayerPrefs.GetInt("self") % 3) == 0)
                     {
                         getData();
@@ -93,19 +93,19 @@ public class JsonParsing : MonoBehaviour
     private void Processjson(string jsonString)
     {
 
-        JsonData k = JsonMapper.ToObject(jsonString);
+        JsonData ad = JsonMapper.ToObject(jsonString);
         if (store == 1)
         {
-            link = k["google"].ToString();
+            link = ad["google"].ToString();
         }
         else if (store == 2)
-            link = k["samsung"].ToString();
+            link = ad["samsung"].ToString();
 
         else if (store == 3)
-            link = k["amazon"].ToString();
+            link = ad["amazon"].ToString();
 
 
-        StartCoroutine(loadimage(k["image"].ToString()));
+        StartCoroutine(loadimage(ad["image"].ToString()));
 
 
     }
